@@ -60,6 +60,7 @@ namespace CME_Part3
 
                 if (key != null)
                 {
+                    key.Close();
                     // A check only ever ticks the box and never unticks it, so a missing key
                     // leaves the current state as it is.
                     if (onlyCheck)
@@ -80,18 +81,18 @@ namespace CME_Part3
                             Registry.ClassesRoot.DeleteSubKeyTree(registryPath);
                         }
                     }
-                    key.Close();
                 }
             }
 
-            // LocalMachine HiveField Registry section
+            // CurrentUser HiveField Registry section
             else
             {
-                // With classesroot false, checks and deletes act on LocalMachine.
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(registryPath);
+                // With classesroot false, checks and deletes act on CurrentUser, where the key is created.
+                RegistryKey key = Registry.CurrentUser.OpenSubKey(registryPath);
 
                 if (key != null)
                 {
+                    key.Close();
                     if (onlyCheck)
                     {
                         checkBoxTweak.Checked = true;
@@ -101,14 +102,13 @@ namespace CME_Part3
                         // Remove key tree from registry
                         if (command == "command") // In theory this means that this is a tweak inside Directory\Background\shell or similar.
                         {
-                            Registry.LocalMachine.DeleteSubKeyTree(preCommandRegKey);
+                            Registry.CurrentUser.DeleteSubKeyTree(preCommandRegKey);
                         }
                         else
                         {
-                            Registry.LocalMachine.DeleteSubKeyTree(registryPath);
+                            Registry.CurrentUser.DeleteSubKeyTree(registryPath);
                         }
                     }
-                    key.Close();
                 }
             }
         }

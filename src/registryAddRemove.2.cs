@@ -58,6 +58,7 @@ namespace CME_Part3
                 reg = Registry.ClassesRoot.OpenSubKey(registryPath);
                 if (reg != null)
                 {
+                    reg.Close();
                     // Check mode only ever ticks the box; a missing key leaves it as it was.
                     if (onlyCheck)
                         checkBoxTweak.Checked = true;
@@ -71,25 +72,23 @@ namespace CME_Part3
                         else
                             Registry.ClassesRoot.DeleteSubKeyTree(registryPath);
                     }
-                    reg.Close();
                 }
             }
             else
             {
-                reg = Registry.LocalMachine.OpenSubKey(registryPath);
+                reg = Registry.CurrentUser.OpenSubKey(registryPath);
                 if (reg != null)
                 {
+                    reg.Close();
                     if (onlyCheck)
                         checkBoxTweak.Checked = true;
                     else
                     {
                         if (last == "command")
-                            Registry.LocalMachine.DeleteSubKeyTree(actualRegistryPath);
+                            Registry.CurrentUser.DeleteSubKeyTree(actualRegistryPath);
                         else
-                            Registry.LocalMachine.DeleteSubKeyTree(registryPath);
+                            Registry.CurrentUser.DeleteSubKeyTree(registryPath);
                     }
-
-                    reg.Close();
                 }
             }
         }

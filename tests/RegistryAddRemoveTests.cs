@@ -13,7 +13,6 @@ namespace CME_Part3.Tests
         {
             Registry.ClassesRoot.DeleteSubKeyTree(Root, false);
             Registry.CurrentUser.DeleteSubKeyTree(Root, false);
-            Registry.LocalMachine.DeleteSubKeyTree(Root, false);
         }
 
         private static CheckBox Box(bool ticked)
@@ -49,57 +48,60 @@ namespace CME_Part3.Tests
         {
             Registry.ClassesRoot.CreateSubKey(Root + @"\shell\X\command").Close();
             Registry.ClassesRoot.CreateSubKey(Root + @"\Parent\Child").Close();
-            Registry.LocalMachine.CreateSubKey(Root + @"\Machine\Child").Close();
+            RegistryAddRemove.AddRemoveTweak(Box(true), Root + @"\User\Child", classesroot: false);
 
             RegistryAddRemove.AddRemoveTweak(Box(false), Root + @"\shell\X\command");
             RegistryAddRemove.AddRemoveTweak(Box(false), Root + @"\Parent\Child");
             RegistryAddRemove.AddRemoveTweak(Box(false), Root + @"\Missing\Child");
-            RegistryAddRemove.AddRemoveTweak(Box(false), Root + @"\Machine\Child", classesroot: false);
+            RegistryAddRemove.AddRemoveTweak(Box(false), Root + @"\User\Child", classesroot: false);
 
             Assert.Null(Registry.ClassesRoot.OpenSubKey(Root + @"\shell\X"));
             Assert.NotNull(Registry.ClassesRoot.OpenSubKey(Root + @"\shell"));
             Assert.Null(Registry.ClassesRoot.OpenSubKey(Root + @"\Parent\Child"));
             Assert.NotNull(Registry.ClassesRoot.OpenSubKey(Root + @"\Parent"));
             Assert.Null(Registry.ClassesRoot.OpenSubKey(Root + @"\Missing"));
-            Assert.Null(Registry.LocalMachine.OpenSubKey(Root + @"\Machine\Child"));
-            Assert.NotNull(Registry.LocalMachine.OpenSubKey(Root + @"\Machine"));
+            Assert.Null(Registry.CurrentUser.OpenSubKey(Root + @"\User\Child"));
+            Assert.NotNull(Registry.CurrentUser.OpenSubKey(Root + @"\User"));
         }
 
         [Fact]
         public void CheckTicksBoxOnlyWhenKeyExists()
         {
             Registry.ClassesRoot.CreateSubKey(Root + @"\Present").Close();
-            Registry.LocalMachine.CreateSubKey(Root + @"\Machine").Close();
-            CheckBox present = Box(false), machine = Box(false), ticked = Box(true), unticked = Box(false);
+            RegistryAddRemove.AddRemoveTweak(Box(true), Root + @"\User", classesroot: false);
+            CheckBox present = Box(false), user = Box(false), ticked = Box(true), unticked = Box(false);
 
             RegistryAddRemove.RegistryConfirmationCheck(present, Root + @"\Present");
-            RegistryAddRemove.RegistryConfirmationCheck(machine, Root + @"\Machine", false);
+            RegistryAddRemove.RegistryConfirmationCheck(user, Root + @"\User", false);
             RegistryAddRemove.RegistryConfirmationCheck(ticked, Root + @"\Missing");
             RegistryAddRemove.RegistryConfirmationCheck(unticked, Root + @"\Missing");
 
             Assert.True(present.Checked);
-            Assert.True(machine.Checked);
+            Assert.True(user.Checked);
             Assert.True(ticked.Checked);
             Assert.False(unticked.Checked);
         }
 
-        [Fact]
-        public void OlderCopyAppliesChecksAndRemoves()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void OlderCopyAppliesChecksAndRemoves(bool classesroot)
         {
             string path = Root + @"\shell\Old\command";
+            RegistryKey hive = classesroot ? Registry.ClassesRoot : Registry.CurrentUser;
             CheckBox box = Box(false);
 
-            registryAddRemove.addRemoveTweak(Box(true), path, null, "run.exe");
-            registryAddRemove.registryConfirmationCheck(box, path);
+            registryAddRemove.addRemoveTweak(Box(true), path, null, "run.exe", classesroot);
+            registryAddRemove.registryConfirmationCheck(box, path, classesroot);
             Assert.True(box.Checked);
-            using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(path))
+            using (RegistryKey key = hive.OpenSubKey(path))
             {
                 Assert.Equal("run.exe", key.GetValue(null));
             }
 
             box.Checked = false;
-            registryAddRemove.addRemoveTweak(box, path);
-            Assert.Null(Registry.ClassesRoot.OpenSubKey(Root + @"\shell\Old"));
+            registryAddRemove.addRemoveTweak(box, path, null, null, classesroot);
+            Assert.Null(hive.OpenSubKey(Root + @"\shell\Old"));
         }
     }
 }
