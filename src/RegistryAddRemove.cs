@@ -51,7 +51,7 @@ namespace CME_Part3
                 preCommandRegKey = registryPath.Substring(0, stringPos);
             }
 
-            // ClassesRoot HiveField Registry section
+            // ClassesRoot hive registry section
             if (classesroot)
             {
                 // The key is opened read-only just to see whether it exists; deletion goes through
@@ -84,7 +84,7 @@ namespace CME_Part3
                 }
             }
 
-            // CurrentUser HiveField Registry section
+            // CurrentUser hive registry section
             else
             {
                 // With classesroot false, checks and deletes act on CurrentUser, where the key is created.
