@@ -12,7 +12,7 @@ namespace CME_Part3
             if (checkBoxTweak.Checked)
             {
                 // With classesroot false, the key is created under CurrentUser.
-                RegistryKey key = classesroot == true ? Registry.ClassesRoot.CreateSubKey(registryPath) : Registry.CurrentUser.CreateSubKey(registryPath);
+                RegistryKey key = classesroot ? Registry.ClassesRoot.CreateSubKey(registryPath) : Registry.CurrentUser.CreateSubKey(registryPath);
 
                 if (key != null) // If the new/edited keys were created or found successfully
                 {
